@@ -1,0 +1,11 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public class LogoController : MonoBehaviour {
+
+	public void ChangeScene(int theValue)
+    {
+        SceneManager.LoadScene(theValue);
+    }
+	
+}
