@@ -47,8 +47,7 @@ public static class Engine
         if (SceneManager.pending >= 0) SceneManager.Load();
     }
 
-    static List<MonoBehaviour> Behaviours() =>
-        scene.Where(o => o.activeSelf).SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList();
+    static MonoBehaviour[] Behaviours() => Object.FindObjectsOfType<MonoBehaviour>();
 
     static bool Alive(MonoBehaviour b) => !b.destroyed && !b.gameObject.destroyed && b.gameObject.activeSelf;
 
