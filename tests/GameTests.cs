@@ -46,6 +46,16 @@ public class GameTests
         Assert.Contains("Title: titleEnd, Logo: LogoEnd | heard: titleSound", Bond("tap "));
         Do("wait 1");
         Assert.True(Alpha("Tap to start") <= 0);
+
+        // Logo and Title may be left unassigned: a tap still starts the game.
+        line = Game.Start();
+        Do("wait 2");
+        var effect = Assert.Single(UnityEngine.Object.FindObjectsOfType<basicUIEffect>());
+        (effect.Logo, effect.Title) = (null, null);
+        Do("wait 1.1");
+        Assert.Contains("Title: TitleAnimation, Logo: LogoStart | heard: titleSound", Bond("tap "));
+        Do("wait 1");
+        Assert.True(Alpha("Tap to start") <= 0);
     }
 
     [Fact]

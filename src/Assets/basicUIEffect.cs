@@ -65,8 +65,10 @@ public class basicUIEffect : MonoBehaviour
                 if (Input.touches[0].phase == TouchPhase.Began)
                 {
                     SoundController.GetInstance().PlayAudio(3);
-                    la.Play("LogoEnd");
-                    ta.Play("titleEnd");
+                    if (la != null)
+                        la.Play("LogoEnd");
+                    if (ta != null)
+                        ta.Play("titleEnd");
                     isPressed = true;
                     colorfade = -1.0f;
                 }
