@@ -226,8 +226,7 @@ public class SceneController : MonoBehaviour
         }
         CreateRandomDNA();
         m_rotationScript.moveDNA(new Vector3(0, Y_Translate_Offset*-1, 0),0.5f);
-        UICount intance = UICount.GetIntance();
-        intance.updateCount();
+        UICount.GetIntance().updateCount();
 
     }
 

@@ -71,8 +71,7 @@ public class SimpleRotation : MonoBehaviour
                 mainCam.SetActive(false);
                 orgCam.SetActive(true);
                 RestartText.SetActive(true);
-                UICount intance = UICount.GetIntance();
-                intance.SetPosition();
+                UICount.GetIntance().SetPosition();
             }
             transform.Rotate(new Vector3(0, rotationSpeed * Time.deltaTime * -1 * 6, 0));
         }
